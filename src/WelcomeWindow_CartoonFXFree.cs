@@ -75,9 +75,9 @@ namespace RenveNor
                 {
                     iconStyle = new GUIStyle();
                     iconStyle.normal.background = icon;
-                    // Normal and hover both show the icon; the hover image appears only while
-                    // pressed or focused.
-                    iconStyle.hover.background = icon;
+                    // Normal shows the icon; the hover image appears while the pointer is over the
+                    // tile, and while pressed or focused.
+                    iconStyle.hover.background = iconHover;
                     iconStyle.active.background = iconHover;
                     iconStyle.focused.background = iconHover;
                     iconStyle.fixedWidth = 75;

@@ -85,6 +85,33 @@ namespace ZalnoVex.Tests
         }
 
         [Fact]
+        public void GridDrawsAnIconTileForEachAssetBlockOfTheEmbeddedList()
+        {
+            string list = Tools.LoadDllText("LANVODOR_OtherAssets.txt");
+            string drawn = Start("--menu", MenuPath);
+
+            // The list's first line is a comment, which makes no tile; each tile starts with its icon.
+            int blocks = Regex.Matches(list, "(?m)^#ASSET$").Count;
+            Assert.StartsWith("# ", list);
+            Assert.Equal(blocks, CountOf(drawn, "box 81x115"));
+            Assert.Equal(blocks, Regex.Matches(drawn, @"box 81x115\n\[\d+\] (?!Web Demo)").Count);
+
+            // A '|' in a tooltip is drawn as a line break.
+            string tooltip = Regex.Match(list, @"tooltip: *(.*\|.*)").Groups[1].Value.Trim();
+            Assert.Contains(tooltip.Replace("|", "\n"), drawn);
+        }
+
+        [Fact]
+        public void TileButtonsOpenTheirAddresses()
+        {
+            string list = Tools.LoadDllText("LANVODOR_OtherAssets.txt");
+            int icon = int.Parse(Regex.Match(Start("--menu", MenuPath), @"box 81x115\n\[(\d+)\] ").Groups[1].Value);
+
+            Assert.Contains("OpenURL: " + Regex.Match(list, @"demo: *(\S+)").Groups[1].Value + "?ref=welcome\n", Start("--menu", MenuPath, "--click", icon.ToString()));
+            Assert.Contains("OpenURL: " + Regex.Match(list, @"link: *(\S+)").Groups[1].Value + "?ref=welcome\n", Start("--menu", MenuPath, "--click", (icon + 2).ToString()));
+        }
+
+        [Fact]
         public void ToolsLoadsEmbeddedTexturesAndLogsMissingNames()
         {
             Texture2D header = Tools.LoadDllTexture("header_cfxfree.png", 1, 1);
