@@ -23,14 +23,10 @@ namespace UnityEditor
     public class MenuItemAttribute : Attribute
     {
         public string menuItem;
-        public bool validate;
-        public int priority;
 
         public MenuItemAttribute(string itemName, bool isValidateFunction, int priority)
         {
             menuItem = itemName;
-            validate = isValidateFunction;
-            this.priority = priority;
         }
     }
 

@@ -149,7 +149,6 @@ namespace UnityEngine
 
     public class GUIStyle
     {
-        public string name = "";
         public GUIStyleState normal;
         public GUIStyleState hover;
         public GUIStyleState active;
@@ -180,7 +179,6 @@ namespace UnityEngine
         /// </summary>
         public GUIStyle(string styleName)
         {
-            name = styleName;
         }
 
         /// <summary>

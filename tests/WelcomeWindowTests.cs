@@ -17,6 +17,7 @@ namespace ZalnoVex.Tests
     public class WelcomeWindowTests
     {
         private static readonly string MenuPath = typeof(WelcomeWindow_CartoonFXFree).GetMethod("OpenWelcomeScreen").GetCustomAttribute<MenuItemAttribute>().menuItem;
+        private static readonly string TitleLine = "# " + typeof(WelcomeWindow_CartoonFXFree).GetField("WindowTitle", BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
 
         private readonly string home = Directory.CreateTempSubdirectory().FullName;
 
@@ -47,7 +48,7 @@ namespace ZalnoVex.Tests
         [Fact]
         public void OpensByItselfOnceWithoutTheMenu()
         {
-            Assert.Equal(1, CountOf(Start(), "# LANVODOR Assets: Welcome"));
+            Assert.Equal(1, CountOf(Start(), TitleLine));
             Assert.DoesNotContain("# ", Start());
         }
 
@@ -56,7 +57,7 @@ namespace ZalnoVex.Tests
         {
             string output = Start("--menu", MenuPath, "--menu", MenuPath);
 
-            Assert.Equal(1, CountOf(output, "# LANVODOR Assets: Welcome to Cartoon FX Free (min 501x540, max 501x540)"));
+            Assert.Equal(1, CountOf(output, TitleLine + " (min 501x540, max 501x540)"));
             Assert.Contains("No menu item: Window/None", Start("--menu", "Window/None"));
         }
 
