@@ -148,7 +148,7 @@ namespace RenveNor
         /// </summary>
         private const string EdPref_ScreenSeenKey = "ZalnoVexSeen";
 
-        private static bool EdPref_MatCapScreenSeen;
+        private static bool _EdPref_ScreenSeen;
 
         /// <summary>
         /// InitializeOnLoad runs this when the editor loads and after every script recompile; the
@@ -180,11 +180,11 @@ namespace RenveNor
         {
             get
             {
-                return EdPref_MatCapScreenSeen;
+                return _EdPref_ScreenSeen;
             }
             set
             {
-                EdPref_MatCapScreenSeen = value;
+                _EdPref_ScreenSeen = value;
             }
         }
 
