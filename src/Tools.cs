@@ -33,7 +33,7 @@ namespace RenveNor
         {
             Assembly asm = Assembly.GetExecutingAssembly();
 
-            var resourceStream = LoadDllTexture(resourceName);
+            var resourceStream = LoadDllResource(resourceName);
             if (resourceStream == null)
                 return null;
 
@@ -63,7 +63,7 @@ namespace RenveNor
         {
             Assembly asm = Assembly.GetExecutingAssembly();
 
-            var resourceStream = LoadDllTexture(resourceName);
+            var resourceStream = LoadDllResource(resourceName);
             if (resourceStream == null)
                 return null;
             
@@ -80,7 +80,7 @@ namespace RenveNor
         }
 
 
-        private static Stream LoadDllTexture(string resourceName)
+        private static Stream LoadDllResource(string resourceName)
         {
             Assembly asm = Assembly.GetExecutingAssembly();
             // The manifest name is the dotted prefix plus the file name. A missing name logs and
