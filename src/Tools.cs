@@ -31,8 +31,6 @@ namespace RenveNor
         /// </summary>
         public static Texture2D LoadDllTexture(string resourceName, int width, int height)
         {
-            Assembly asm = Assembly.GetExecutingAssembly();
-
             var resourceStream = LoadDllResource(resourceName);
             if (resourceStream == null)
                 return null;
@@ -61,8 +59,6 @@ namespace RenveNor
         /// </summary>
         public static string LoadDllText(string resourceName)
         {
-            Assembly asm = Assembly.GetExecutingAssembly();
-
             var resourceStream = LoadDllResource(resourceName);
             if (resourceStream == null)
                 return null;
