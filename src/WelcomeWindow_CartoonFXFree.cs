@@ -228,11 +228,11 @@ namespace RenveNor
             }
             EditorGUILayout.EndHorizontal();
 
-            Texture2D gen = Tools.LoadDllTexture("header_cfxfree.png", 501, 56);
-            if (gen != null)
+            Texture2D header = Tools.LoadDllTexture("header_cfxfree.png", 501, 56);
+            if (header != null)
             {
-                Rect rect = GUILayoutUtility.GetRect(gen.width, gen.height);
-                GUI.DrawTexture(rect, gen);
+                Rect rect = GUILayoutUtility.GetRect(header.width, header.height);
+                GUI.DrawTexture(rect, header);
             }
 
             Tools.Separator(4, 4);
