@@ -2,7 +2,6 @@
 // Nothing is rendered: each control that a window's OnGUI draws prints one line of text, and
 // buttons are numbered from 1 in each draw so that a pressed number can be given.
 using System;
-using System.Reflection;
 using StbImageSharp;
 
 namespace UnityEngine
@@ -119,17 +118,8 @@ namespace UnityEngine
 
     public class RectOffset
     {
-        public int left;
-        public int right;
-        public int top;
-        public int bottom;
-
         public RectOffset(int left, int right, int top, int bottom)
         {
-            this.left = left;
-            this.right = right;
-            this.top = top;
-            this.bottom = bottom;
         }
     }
 
@@ -153,11 +143,11 @@ namespace UnityEngine
         public GUIStyleState hover;
         public GUIStyleState active;
         public GUIStyleState focused;
-        public bool stretchWidth = true;
+        public bool stretchWidth;
         public bool wordWrap;
         public bool richText;
-        public RectOffset padding = new RectOffset(0, 0, 0, 0);
-        public RectOffset border = new RectOffset(0, 0, 0, 0);
+        public RectOffset padding;
+        public RectOffset border;
         public ImagePosition imagePosition;
         public float fixedWidth;
         public float fixedHeight;
@@ -168,10 +158,6 @@ namespace UnityEngine
 
         public GUIStyle(GUIStyle other)
         {
-            foreach (FieldInfo field in typeof(GUIStyle).GetFields())
-            {
-                field.SetValue(this, field.GetValue(other));
-            }
         }
 
         /// <summary>
@@ -193,7 +179,6 @@ namespace UnityEngine
     {
         public string text;
         public string tooltip;
-        public Texture image;
 
         public GUIContent(string text, string tooltip)
         {
@@ -204,7 +189,6 @@ namespace UnityEngine
         public GUIContent(string text, Texture image)
         {
             this.text = text;
-            this.image = image;
         }
     }
 
